@@ -57,8 +57,7 @@ public class ExpScene : MonoBehaviour
         expReceivedText.transform.DOScale(1, 0.25f);
         print("GAINED "+ expAmount);
 
-        // LevelUpLoop adds the stored "exp" on its own, so expAmount is passed here only as a
-        // parameter.
+        // LevelUpLoop adds expAmount, capped above on a replay, to the server xp.
         yield return fill.LevelUpLoop(userInfo, expAmount);
 
         happyMessage.transform.DOScale(1, 0.25f);

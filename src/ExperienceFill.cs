@@ -39,9 +39,8 @@ public class ExperienceFill : MonoBehaviour
     public IEnumerator LevelUpLoop(UserInfo info, int expReceived)
     {
         int expRequired = LevelUpManager.GetExperienceRequiredTo(int.Parse(info.nivel) + 1);
-        // Total is the pending "exp" in PlayerPrefs plus the server xp; expReceived is not used in
-        // this sum.
-        int currentExp = PlayerPrefs.GetInt("exp") + int.Parse(info.xp);
+        // Total is the experience received plus the server xp.
+        int currentExp = expReceived + int.Parse(info.xp);
         int currentLevel = int.Parse(info.nivel);
 
         expFill.DOFillAmount( (float)int.Parse(info.xp) / (float)expRequired , 0);
@@ -60,7 +59,7 @@ public class ExperienceFill : MonoBehaviour
             yield return new WaitForSeconds(1);
             if(levelText != null)
             {
-                levelText.text = "Nível " + currentLevel;
+                levelText.text = "Nível " + (currentLevel + 1);
             }
             expFill.DOFillAmount(0, 0);
         }

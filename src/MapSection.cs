@@ -78,7 +78,7 @@ public class MapSection : Section
         }
 
         if (count != tasks.Count) return;
-        if (PlayerPrefs.GetInt("showFinishWindow", 0) == 1) return;
+        if (PlayerPrefs.GetInt("showFinishChallengeWindow", 0) == 1) return;
 
         PlayerPrefs.SetInt("showFinishChallengeWindow", 1);
         StartCoroutine(FindObjectOfType<FinishChallengeWindow>().OpenClose());

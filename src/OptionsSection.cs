@@ -23,6 +23,7 @@ public class OptionsSection : Section
         sfxButtonIcon.SetActive(state.sfxVolume > 0);
 
         challengeDescriptionText.text = GenerateChallengeDescription();
+        UpdateNotificationStatus();
     }
 
     public void LogOff()

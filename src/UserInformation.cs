@@ -19,7 +19,8 @@ public class UserInformation : MonoBehaviour
         userHealths.text = "$ " + MainHub.lastUserInfo.moeda;
         userLevelNumber.text = "Nível " + (int.Parse(MainHub.lastUserInfo.nivel) + 1);
 
-        levelIndicator.SetExperience(int.Parse(MainHub.lastUserInfo.xp));
+        int expRequired = LevelUpManager.GetExperienceRequiredTo(int.Parse(MainHub.lastUserInfo.nivel) + 1);
+        levelIndicator.SetExperience((float) int.Parse(MainHub.lastUserInfo.xp) / (float) expRequired);
     }
 
     public void ReceiveHealths(int healths)

@@ -116,6 +116,7 @@ namespace FoodCrush
             {
                 systemState.userInfo.foodcrush_lvl = (realLevel + 1) + "";
                 systemState.SaveState(); 
+                StartCoroutine(API.SetFoodCrushLevelStats(JsonUtility.ToJson(new EvvoVio.Network.FoodCrushLvl(systemState.userInfo.foodcrush_lvl))));
             }
         }
 

@@ -1,4 +1,3 @@
-using EvvoVio.Curriculum;
 using UnityEngine;
 
 namespace EvvoVio.Challenge.Photograph

@@ -5,7 +5,6 @@ using System;
 using UnityEngine.UI;
 using DG.Tweening;
 using UnityEngine.SceneManagement;
-using EvvoVio.Education;
 
 namespace EvvoVio.Games.HealthQuiz
 {
