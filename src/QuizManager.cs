@@ -24,6 +24,7 @@ public class QuizManager : MonoBehaviour {
 
     public void StartQuiz() {
         FindObjectOfType<FirstPhase>().Hide();
+        currentScore = 0;
         StartCoroutine(QuizLoop(SelectQuestions()));
     }
 
@@ -38,6 +39,8 @@ public class QuizManager : MonoBehaviour {
         int currentQuestion = 0;
         while (currentQuestion < QUESTIONS_PER_GAME) {
             yield return FindObjectOfType<QuestionPhase>().ShowQuestion(selectedQuestions[currentQuestion], currentQuestion);
+            // A time-out has already shown the bad result and restarts the quiz.
+            if (FindObjectOfType<QuizTimer>().finished) yield break;
             currentQuestion++;
         }
         FindObjectOfType<EndPhase>().Show();

@@ -2,9 +2,11 @@ using System;
 using System.IO;
 using System.Net.Http;
 using System.Text;
+using DeadMosquito.AndroidGoodies;
 using Example;
 using GameServerStub;
 using Newtonsoft.Json.Linq;
+using SA.iOS.UserNotifications;
 using UnityEngine;
 using Xunit;
 
@@ -25,7 +27,7 @@ namespace Tests
         public Session(string platform = null)
         {
             Directory.CreateDirectory(folder);
-            Server = new GameServer(GameServer.FreePort(), Path.Combine(folder, "server.json"));
+            Server = new GameServer(GameServer.FreePort(), ServerFile);
             Server.Start();
             Environment.SetEnvironmentVariable("GAME_SERVER", Server.Address);
             Environment.SetEnvironmentVariable("GAME_DATA", Path.Combine(folder, "data"));
@@ -33,9 +35,14 @@ namespace Tests
             Engine.Reset();
             Setup.Configure();
             SectionManager.canChangeSection = true;
+            AGNotificationManager.Reset();
+            AGFileUtils.Reset();
+            AGShare.Reset();
+            ISN_UNUserNotificationCenter.Reset();
+            Application.openedURLs.Clear();
         }
 
-        public string Data => Application.persistentDataPath;
+        public string ServerFile => Path.Combine(folder, "server.json");
 
         public void Open(string scene)
         {
