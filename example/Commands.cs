@@ -91,6 +91,8 @@ namespace Example
             try
             {
                 button.onClick.Invoke();
+                // A tap on a button is also a mouse-button release, as on the phone.
+                Input.ReleaseMouse(button.transform.position);
             }
             catch (Exception e)
             {

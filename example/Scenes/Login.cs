@@ -1,4 +1,7 @@
+using EvvoVio.Error;
+using EvvoVio.Music;
 using UnityEngine;
+using UnityEngine.UI;
 
 namespace Example.Scenes
 {
@@ -8,6 +11,22 @@ namespace Example.Scenes
         static void Build()
         {
             Kit.Transitor();
+            Kit.Node("NotificationAPI").Add<NotificationAPI>();
+
+            var music = Kit.Node("MusicManager");
+            var source = music.Add<AudioSource>();
+            source.clip = new AudioClip { name = "musica" };
+            source.Play();
+            music.Add<MusicManager>();
+            music.Add<VolumeManager>().type = MusicType.MUSIC;
+
+            var panel = Kit.Node("ErrorPanel").Add<ErrorPanel>();
+            var group = Kit.Group(panel.transform, "group");
+            var scroll = group.transform.Add<ScrollRect>("scroll");
+            var line = Kit.Prefab("linePrefab");
+            line.Add<ErrorLine>().Set("text", line.Add<Text>());
+            panel.Set("group", group).Set("scroll", scroll).Set("root", Kit.Node("root", scroll.transform).transform).Set("linePrefab", line);
+
             var canvas = Kit.Canvas();
             var scene = canvas.Add<LoginScene>("LoginScene");
             scene.Set("email", Kit.Field(canvas, "email"));

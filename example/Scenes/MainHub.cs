@@ -41,6 +41,7 @@ namespace Example.Scenes
             mission.header = Kit.Label(mission.transform, "header");
             mission.icon = Kit.Image(mission.transform, "icon");
             mission.completedIcon = Kit.Image(mission.transform, "completedIcon");
+            Kit.Label(mission.completedIcon.transform, "completed", "Concluída");
             Click(mission, mission.Play);
             daily.Set("missionPrefab", mission.gameObject);
             Kit.Button(daily.transform, "Close", daily.Close);
@@ -152,7 +153,10 @@ namespace Example.Scenes
                 Kit.Button(canvas, "ChangeSection" + i, () => sections.ChangeSection(index));
             }
 
+            // The hub's own music manager gives way to one kept from an earlier scene.
             var music = Audio(canvas, "music", "musica-hub");
+            music.transform.SetParent(null);
+            music.gameObject.Add<EvvoVio.Music.MusicManager>();
             music.gameObject.Add<VolumeManager>().type = MusicType.MUSIC;
             music.Play();
             Audio(canvas, "sound", "clique").gameObject.Add<VolumeManager>().type = MusicType.SFX;
@@ -168,6 +172,7 @@ namespace Example.Scenes
             var task = prefab.Add<TaskPosition>().Set("todayTaskColor", new List<Color> { Color.white, Color.green, Color.green });
             task.Set("number", Kit.Label(prefab.transform, "number"));
             foreach (var field in new[] { "outerCircle", "innerCircle", "background", "starIcon" }) task.Set(field, Kit.Image(prefab.transform, field));
+            Kit.Label(prefab.transform.GetChild(prefab.transform.childCount - 1), "star", "★");
             Click(task, task.Action);
             return prefab;
         }

@@ -236,6 +236,8 @@ namespace FoodCrush
                 // Cleared every pass, otherwise tiles already replaced would be handled again.
                 tilesToDestroy = new List<FoodTile>();
             }
+            // Runs replaced here are no player's combo, so the first swap is judged on its own.
+            currentCombo = 0;
             // Row 0's world y becomes the reference height for every later drop and refill, so it
             // is read only after the initial replacements are done. MoveDownTiles and FallTiles
             // both place tiles at baseY + y * tileSize.
