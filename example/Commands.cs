@@ -82,12 +82,8 @@ namespace Example
         {
             var button = Find<Button>(name).Skip(n - 1).FirstOrDefault();
             if (button == null) return "no active button " + name + (n > 1 ? " " + n : "") + "\n";
-            if (!button.interactable) return name + " is not interactable\n";
-            for (var t = button.transform; t != null; t = t.parent)
-            {
-                var group = t.GetComponent<CanvasGroup>();
-                if (group != null && !group.interactable) return name + " is under " + t.name + ", which is not interactable\n";
-            }
+            string why = WhyNotClickable(button);
+            if (why != null) return name + why + "\n";
             try
             {
                 button.onClick.Invoke();
@@ -100,6 +96,20 @@ namespace Example
                 return "error: " + e.GetType().Name + ": " + e.Message + "\n";
             }
             return "";
+        }
+
+        /// <summary>
+        /// Null when the button and every CanvasGroup above it are interactable.
+        /// </summary>
+        static string WhyNotClickable(Button button)
+        {
+            if (!button.interactable) return " is not interactable";
+            for (var t = button.transform; t != null; t = t.parent)
+            {
+                var group = t.GetComponent<CanvasGroup>();
+                if (group != null && !group.interactable) return " is under " + t.name.Replace("(Clone)", "") + ", which is not interactable";
+            }
+            return null;
         }
 
         static string Swipe(int x, int y, string direction)
@@ -145,7 +155,7 @@ namespace Example
                 var toggle = go.GetComponent<Toggle>();
                 if (toggle != null) output.AppendLine(name + ": " + (toggle.isOn ? "[x]" : "[ ]"));
                 var button = go.GetComponent<Button>();
-                if (button != null) output.AppendLine("(" + name + ")" + (button.interactable ? "" : " not interactable"));
+                if (button != null) output.AppendLine("(" + name + ")" + (WhyNotClickable(button) == null ? "" : " not clickable"));
                 var image = go.GetComponent<Image>();
                 if (image != null && image.fillAmount < 1) output.AppendLine(name + ": " + Math.Round(image.fillAmount * 100) + "% filled");
                 var audio = go.GetComponent<AudioSource>();

@@ -45,7 +45,7 @@ namespace Tests
             Assert.True(Child(days[3], "background").activeSelf);
             Assert.Equal(Color.green, Child(days[3], "innerCircle").GetComponent<UnityEngine.UI.Image>().color);
             Assert.False(days[4].GetComponent<CanvasGroup>().interactable);
-            Assert.Contains("Action is under Action(Clone), which is not interactable", s.Run("click Action 5"));
+            Assert.Contains("Action is under Action, which is not interactable", s.Run("click Action 5"));
 
             var show = s.Run("click Action", "wait 1", "show");
             Assert.Contains("dayHeader: Dia 1\nchallenge: Beba 2 litros de água.\n(Play)\nheader: Quiz da Saúde: faça 2 pontos", show);
@@ -148,7 +148,7 @@ namespace Tests
 
             s.Open("MainHub");
             s.Run("wait 3");
-            Assert.Empty(Object.FindObjectsOfType<Animator>().Where(a => a.name == "particles"));
+            Assert.DoesNotContain(Object.FindObjectsOfType<Animator>(), a => a.name == "particles");
         }
     }
 }

@@ -172,7 +172,8 @@ namespace Example.Scenes
             var task = prefab.Add<TaskPosition>().Set("todayTaskColor", new List<Color> { Color.white, Color.green, Color.green });
             task.Set("number", Kit.Label(prefab.transform, "number"));
             foreach (var field in new[] { "outerCircle", "innerCircle", "background", "starIcon" }) task.Set(field, Kit.Image(prefab.transform, field));
-            Kit.Label(prefab.transform.GetChild(prefab.transform.childCount - 1), "star", "★");
+            Kit.Label(prefab.transform.GetChild(3), "today", "Hoje");
+            Kit.Label(prefab.transform.GetChild(4), "star", "★");
             Click(task, task.Action);
             return prefab;
         }
