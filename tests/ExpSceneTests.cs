@@ -7,15 +7,13 @@ namespace Tests
     public class ExpSceneTests
     {
         /// <summary>
-        /// Logs ana in through the Login scene, leaves the game and the pending exp as a game's end
+        /// Logs ana in to the hub, leaves the game and the pending exp as a game's end
         /// does, and opens the scene; seed ("xp {json}") first puts a stat on the server.
         /// </summary>
         internal static Session Start(string scene, LoadedGame game, int exp = 0, string seed = null)
         {
             var s = new Session();
-            s.Register("ana@exemplo.com");
-            s.Open("Login");
-            s.Run("type email ana@exemplo.com", "type password segredo", "click Login", "wait 3");
+            s.EnterHub();
             var put = seed?.Split(' ', 2);
             if (put != null) s.Call("PUT", put[0] + "?token=" + PlayerPrefs.GetString("lastToken"), put[1]);
             PlayerPrefs.SetString("loadedGame", JsonUtility.ToJson(game));

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
-using EvvoVio.Network;
 using FoodCrush;
 using UnityEngine;
 using Xunit;
@@ -16,18 +15,13 @@ namespace Tests
         const string Email = "ana@exemplo.com";
 
         /// <summary>
-        /// Logs in, keeps the server's stats as the hub does, and opens the scene for day's Smart Crush
+        /// Logs in to the hub, which keeps the server's stats, and opens the scene for day's Smart Crush
         /// mission on a repeatable board.
         /// </summary>
         static Session Play(string scene, int day)
         {
             var s = new Session();
-            s.Register(Email);
-            s.Open("Login");
-            s.Run("type email " + Email, "type password segredo", "click Login", "wait 3");
-            var state = SystemState.LoadState();
-            state.userInfo = JsonUtility.FromJson<UserInfo>(s.Call("GET", "jogador?token=" + PlayerPrefs.GetString("lastToken")));
-            state.SaveState();
+            s.EnterHub(Email);
             PlayerPrefs.SetString("loadedGame", JsonUtility.ToJson(new LoadedGame((int)GameType.SMART_CRUSH, day)));
             UnityEngine.Random.InitState(7);
             s.Open(scene);

@@ -16,12 +16,6 @@ namespace Tests
     {
         public const string Email = "ana@exemplo.com";
 
-        /// <summary>
-        /// A fresh token for the account, as the company's side or a check would get it.
-        /// </summary>
-        public static string Token(Session s) =>
-            (string)JObject.Parse(s.Call("POST", "login", "{\"email\":\"" + Email + "\",\"password\":\"segredo\"}"))["token"];
-
         public static T Named<T>(string name) where T : Component => Object.FindObjectsOfType<T>().First(c => c.name == name);
 
         [Fact]
@@ -29,7 +23,7 @@ namespace Tests
         {
             using var s = new Session();
             s.Register(Email);
-            s.Call("PUT", "xp?token=" + Token(s), "{\"xp\":\"375\"}");
+            s.Call("PUT", "xp?token=" + s.Token(), "{\"xp\":\"375\"}");
             s.EnterHub();
 
             var show = s.Show();
@@ -67,7 +61,7 @@ namespace Tests
 
             s.Run("click " + answer, "wait 2");
             Assert.DoesNotContain("description:", s.Show());
-            Assert.Equal("[]", s.Call("GET", "notificacao?token=" + Token(s)));
+            Assert.Equal("[]", s.Call("GET", "notificacao?token=" + s.Token()));
             Assert.Equal(missionsLeft, SystemState.LoadState().missions.Count);
         }
 
@@ -76,7 +70,7 @@ namespace Tests
         {
             using var s = new Session();
             s.Register(Email);
-            string token = Token(s);
+            string token = s.Token();
             s.Call("PUT", "moeda?token=" + token, "{\"moeda\":40}");
             s.Call("PUT", "xp?token=" + token, "{\"xp\":\"300\"}");
             s.Call("PUT", "nivel?token=" + token, "{\"nivel\":\"2\"}");
@@ -102,7 +96,7 @@ namespace Tests
         {
             using var s = new Session();
             s.Register(Email);
-            s.Call("POST", "atualiza?token=" + Token(s), "{\"glicemia\":95.5}");
+            s.Call("POST", "atualiza?token=" + s.Token(), "{\"glicemia\":95.5}");
             PlayerPrefs.SetString("current-account", Email);
             var state = UserState.LoadState();
             state.weight.Add(new MeasureData { value = 62, date = new Date(DateTime.Today.AddDays(-7)) });

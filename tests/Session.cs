@@ -79,12 +79,19 @@ namespace Tests
         }
 
         /// <summary>
+        /// A fresh token for the account, as the company's side or a check would get it.
+        /// </summary>
+        public string Token(string email = "ana@exemplo.com", string password = "segredo")
+        {
+            return (string)JObject.Parse(Call("POST", "login", "{\"email\":\"" + email + "\",\"password\":\"" + password + "\"}"))["token"];
+        }
+
+        /// <summary>
         /// The account's stats as the server holds them, read with a fresh token.
         /// </summary>
         public JObject Stats(string email, string password = "segredo")
         {
-            var token = (string)JObject.Parse(Call("POST", "login", "{\"email\":\"" + email + "\",\"password\":\"" + password + "\"}"))["token"];
-            return JObject.Parse(Call("GET", "jogador?token=" + token));
+            return JObject.Parse(Call("GET", "jogador?token=" + Token(email, password)));
         }
 
         /// <summary>

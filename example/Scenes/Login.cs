@@ -1,5 +1,4 @@
 using EvvoVio.Error;
-using EvvoVio.Music;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -13,12 +12,7 @@ namespace Example.Scenes
             Kit.Transitor();
             Kit.Node("NotificationAPI").Add<NotificationAPI>();
 
-            var music = Kit.Node("MusicManager");
-            var source = music.Add<AudioSource>();
-            source.clip = new AudioClip { name = "musica" };
-            source.Play();
-            music.Add<MusicManager>();
-            music.Add<VolumeManager>().type = MusicType.MUSIC;
+            Kit.Music("musica");
 
             var panel = Kit.Node("ErrorPanel").Add<ErrorPanel>();
             var group = Kit.Group(panel.transform, "group");

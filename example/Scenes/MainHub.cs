@@ -153,12 +153,8 @@ namespace Example.Scenes
                 Kit.Button(canvas, "ChangeSection" + i, () => sections.ChangeSection(index));
             }
 
-            // The hub's own music manager gives way to one kept from an earlier scene.
-            var music = Audio(canvas, "music", "musica-hub");
-            music.transform.SetParent(null);
-            music.gameObject.Add<EvvoVio.Music.MusicManager>();
-            music.gameObject.Add<VolumeManager>().type = MusicType.MUSIC;
-            music.Play();
+            // The hub's own music gives way to a player kept from an earlier scene.
+            Kit.Music("musica-hub");
             Audio(canvas, "sound", "clique").gameObject.Add<VolumeManager>().type = MusicType.SFX;
         }
 
