@@ -20,8 +20,8 @@ namespace Example
     public static class Setup
     {
         /// <summary>
-        /// Reads the settings from the environment (GAME_SERVER, GAME_DATA, GAME_PLATFORM) and
-        /// registers every scene.
+        /// Reads the settings from the environment (GAME_SERVER, GAME_DATA, GAME_PLATFORM,
+        /// GAME_HEALTH_QUIZ) and registers every scene.
         /// </summary>
         public static void Configure()
         {
@@ -35,6 +35,7 @@ namespace Example
                 "IPhonePlayer" => RuntimePlatform.IPhonePlayer,
                 _ => RuntimePlatform.LinuxPlayer
             };
+            Assets.App.gameOrder[(int)GameType.HEALTH_QUIZ].sceneName = Environment.GetEnvironmentVariable("GAME_HEALTH_QUIZ") ?? "HealthQuiz";
 
             var builders = typeof(Setup).Assembly.GetTypes()
                 .SelectMany(t => t.GetMethods(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))

@@ -41,7 +41,8 @@ public class ScoreScreen : MonoBehaviour {
         int challengeScore = challengeListData.GetTargetScore(loadedGame.level, loadedGame.game);
         print("T/C: " + challengeScore + "/" + healths);
         if (healths >= challengeScore) {
-            SystemState.CompleteMission(loadedGame.game, loadedGame.level, 0);
+            var isNew = SystemState.CompleteMission(loadedGame.game, loadedGame.level, 0);
+            PlayerPrefs.SetInt("completedMission", isNew ? 1 : 0);
         }
         var rot = new CoroutineWithData(this, API.GetAccountStats());
         yield return rot.coroutine;

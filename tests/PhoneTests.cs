@@ -142,10 +142,11 @@ namespace Tests
         }
 
         [Fact]
-        public void SmartCrushStopsTheMusicAndPlaysSwapOnASwap()
+        public void SmartCrushStopsTheMusicAndPlaysSwapOnASwapAtTheSoundVolumeSetInOptions()
         {
             using var s = new Session();
-            s.Open("Login");
+            s.EnterHub();
+            s.Run("click ChangeSection2", "wait 1", "click ToggleSfxVolume");
             PlayerPrefs.SetString("loadedGame", JsonUtility.ToJson(new LoadedGame((int)GameType.SMART_CRUSH, 1)));
             s.Open("foodCrush");
             s.Run("wait 6");
@@ -153,7 +154,7 @@ namespace Tests
             Assert.DoesNotContain("♪", s.Show());
 
             s.Run("swipe 3 3 right");
-            Assert.Contains("♪ swap (volume 1)", s.Show());
+            Assert.Contains("♪ swap (volume 0)", s.Show());
         }
 
         [Fact]

@@ -90,10 +90,12 @@ namespace Tests
         static string QuestionText() => Object.FindObjectsOfType<TMP_Text>().Single(t => t.name == "questionText").text;
 
         [Fact]
-        public void QuickQuizScoresFiveDistinctQuestionsAndEndSavesTheExperience()
+        public void QuickQuizOpenedFromTheMapScoresFiveDistinctQuestionsAndEndSendsTheExperience()
         {
-            using var s = new Session();
-            s.Open("NewHealthQuiz");
+            using var s = new Session(healthQuiz: "NewHealthQuiz");
+            s.EnterHub();
+            s.Run("click ChangeSection1", "wait 1", "click Action", "click Play 1", "wait 8");
+            Assert.Equal("NewHealthQuiz", Engine.sceneName);
             s.Run("click StartQuiz", "wait 1");
 
             var asked = new System.Collections.Generic.List<string>();
@@ -110,8 +112,11 @@ namespace Tests
             string shown = s.Show();
             Assert.Contains("result: Você conseguiu acertar 3 perguntas de 5.", shown);
             Assert.Contains("comment: Não fique triste.", shown);
-            s.Run("click End");
-            Assert.Equal(180, PlayerPrefs.GetInt("exp"));
+            s.Run("click End", "wait 3");
+            Assert.Equal("ExpScene", Engine.sceneName);
+            Assert.Equal("180", (string)s.Stats("ana@exemplo.com")["xp"]);
+            s.Run("click OpenMainHub", "wait 1");
+            Assert.Equal("MainHub", Engine.sceneName);
         }
 
         [Fact]

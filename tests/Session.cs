@@ -24,7 +24,7 @@ namespace Tests
         readonly string folder = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
         public readonly GameServer Server;
 
-        public Session(string platform = null)
+        public Session(string platform = null, string healthQuiz = null)
         {
             Directory.CreateDirectory(folder);
             Server = new GameServer(GameServer.FreePort(), ServerFile);
@@ -32,6 +32,7 @@ namespace Tests
             Environment.SetEnvironmentVariable("GAME_SERVER", Server.Address);
             Environment.SetEnvironmentVariable("GAME_DATA", Path.Combine(folder, "data"));
             Environment.SetEnvironmentVariable("GAME_PLATFORM", platform);
+            Environment.SetEnvironmentVariable("GAME_HEALTH_QUIZ", healthQuiz);
             Engine.Reset();
             Setup.Configure();
             SectionManager.canChangeSection = true;

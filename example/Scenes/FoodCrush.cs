@@ -133,6 +133,7 @@ namespace Example.Scenes
             game.gameObject.Add<SoundManager>().soundEffects = new[] { "destroy", "fall", "swap", "swapback", "end" }
                 .Select(name => new AudioClip { name = name }).ToList();
             game.gameObject.Add<AudioSource>();
+            game.gameObject.Add<VolumeManager>().type = MusicType.SFX;
             game.bgTile = Kit.Prefab("bgTile");
             game.bgTile.Add<SpriteRenderer>().sprite = Kit.Blank("bgTile");
             game.generalTiles = Enumerable.Range(0, 6).Select(i => Tile((FoodType)i)).ToList();
