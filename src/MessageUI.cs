@@ -17,7 +17,7 @@ public class MessageUI : MonoBehaviour
         this.message = message;
 
         mailerName.text = message.mailer.characterName;
-        shortDescription.text = "\"" + message.text.Substring(0, 12) + "...\"";
+        shortDescription.text = "\"" + message.text.Substring(0, Mathf.Min(12, message.text.Length)) + "...\"";
         date.text = message.sendDate.ToString();
 
         icon.gameObject.SetActive(!message.received);

@@ -143,7 +143,8 @@ public class OptionsSection : Section
 
         FindObjectOfType<UserInformation>().UpdateInfo();
 
-        cl.SetSuccess(true);
+        // A failed call leaves an empty reply, and the server keeps the old progress.
+        cl.SetSuccess(!string.IsNullOrEmpty((string)c1.result) && !string.IsNullOrEmpty((string)c2.result) && !string.IsNullOrEmpty((string)c3.result));
         yield return new WaitForSeconds(0.5f);
         cl.Hide();
 

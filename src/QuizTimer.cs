@@ -37,6 +37,6 @@ public class QuizTimer : MonoBehaviour {
         }
         // QuestionPhase polls finished to detect the time-out.
         finished = true;
-        GetComponent<RectTransform>().DOAnchorPosY(-100, 0.5f);
+        GetComponent<RectTransform>().DOAnchorPosY(100, 0.5f);
     }
 }

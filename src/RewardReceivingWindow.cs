@@ -11,6 +11,7 @@ public class RewardReceivingWindow : MonoBehaviour
 {
     const float APPEAR_VELOCITY = 0.25f;
     [SerializeField] CustomizationData data;
+    Coroutine closing;
 
     [Header("UI")]
     [SerializeField] TMP_Text rewardName;
@@ -92,7 +93,9 @@ public class RewardReceivingWindow : MonoBehaviour
         group.interactable = true;
         group.blocksRaycasts = true;
 
-        StartCoroutine(CloseInSeconds(2));
+        // A new reward restarts the wait, so an earlier one does not close it early.
+        if (closing != null) StopCoroutine(closing);
+        closing = StartCoroutine(CloseInSeconds(2));
     }
 
     public void Close()

@@ -44,18 +44,6 @@ public class SystemState
 
         var state = JsonUtility.FromJson<SystemState>(contents);
 
-        // Any positive stored volume is replaced on every load: music becomes 3 and sfx 1, so a
-        // saved 5 comes back as 3. Zero stays zero.
-        if(state.musicVolume > 0)
-        {
-            state.musicVolume = 3;
-        }
-
-        if(state.sfxVolume > 0)
-        {
-            state.sfxVolume = 1;
-        }
-
         return state;
     }
 

@@ -24,7 +24,7 @@ public class Timer : MonoBehaviour  {
     }
 
     public void StopTimer() {
-        StopCoroutine(timerCoroutine);
+        if (timerCoroutine != null) StopCoroutine(timerCoroutine);
     }
 
     IEnumerator TimerCoroutine() {

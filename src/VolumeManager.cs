@@ -16,8 +16,8 @@ public class VolumeManager : MonoBehaviour
         }
         else
         {
-            // Sfx is halved before SetVolume divides by 10: a stored 1 plays at 0.05, while music
-            // 3 plays at 0.3.
+            // Sfx is halved before SetVolume divides by 10: a stored 2 plays at 0.1, while music
+            // 5 plays at 0.5.
             SetVolume((float)ss.sfxVolume / 2, type);
         }
     }

@@ -22,7 +22,7 @@ public static class iOSNotification
 
 
         ISN_UNCalendarNotificationTrigger trigger =  new ISN_UNCalendarNotificationTrigger(
-            new ISN_NSDateComponents() { Day = initialDay.Day, Hour = initialDay.Hour, Minute = initialDay.Minute }, true
+            new ISN_NSDateComponents() { Hour = initialDay.Hour, Minute = initialDay.Minute }, true
         );
 
         // A fixed identifier, so adding it again replaces the earlier pending request.

@@ -114,6 +114,28 @@ namespace Tests
         }
 
         [Fact]
+        public void AFinishDuringTheLastMoveWinsAndTheClockRunningOutEndsTheWaitForASwipe()
+        {
+            using (var s = Play("foodCrush", 0))
+            {
+                Find<ScoreManager>().moveCount = 1;
+                s.Run(Swipe(Pair(true)), "click Finish", "wait 12");
+                var show = s.Show();
+                Assert.Contains("numberTransition: ", show);
+                Assert.DoesNotContain("(Restart)", show);
+                Assert.Equal("1", SystemState.LoadState().userInfo.foodcrush_lvl);
+            }
+            using (var s = Play("foodCrush", 0))
+            {
+                Find<Timer>().currentTime = 2;
+                s.Run("wait 8");
+                var show = s.Show();
+                Assert.Contains("(Restart)\n", show);
+                Assert.Contains("moveText: 10", show);
+            }
+        }
+
+        [Fact]
         public void TheTutorialsScriptedSwapsMakeTheirMatchesThenItOpensTheFirstLevel()
         {
             using var s = Play("foodCrushTutorial", 0);

@@ -89,6 +89,11 @@ namespace Tests
             Assert.Equal(("0", "0", "0"), ((string)stats["moeda"], (string)stats["xp"], (string)stats["nivel"]));
             Assert.Empty(SystemState.LoadState().missions);
             Assert.Contains("userHealths: $ 0", s.Show());
+
+            // A token the server no longer knows: its calls fail, and the window says so.
+            PlayerPrefs.SetString("lastToken", "expirado");
+            s.Run("click OpenResetConfirmation", "wait 1", "click Confirm", "wait 0.3");
+            Assert.Contains("result: Erro...", s.Show());
         }
 
         [Fact]

@@ -99,7 +99,7 @@ namespace Tests
             {
                 new Message(mailer, "Ganhou experiência hoje!") { reward = new Reward(800, 0) },
                 new Message(mailer, "Ganhou moedas hoje, parabéns!") { reward = new Reward(0, 70) },
-                new Message(mailer, "Ganhou uma roupa nova hoje!") { reward = new Reward(0, 0) }
+                new Message(mailer, "Uma roupa!") { reward = new Reward(0, 0) }
             };
             state.SaveState();
             // The list shows the newest first.

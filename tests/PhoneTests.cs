@@ -57,7 +57,7 @@ namespace Tests
             var screen = s.Show();
             Assert.Contains("device: ios authorization granted (Sound, Alert)", screen);
             Assert.Contains("device: ios request MorningAlarm \"Não se esqueça das missões diárias!\"", screen);
-            Assert.Contains("at day " + Tomorrow.Day + " 09:00, repeating", screen);
+            Assert.Contains("\" at 09:00, repeating", screen);
             Assert.Single(ISN_UNUserNotificationCenter.PendingRequests);
             Assert.Empty(AGNotificationManager.Notifications);
         }
@@ -133,7 +133,7 @@ namespace Tests
             using var s = new Session();
             s.Open("Login");
             s.Run("click CreateAccount", "wait 1");
-            Assert.Contains("♪ musica (volume 0.3)", s.Show());
+            Assert.Contains("♪ musica (volume 0.5)", s.Show());
             s.Run("click BackToLogin", "wait 1");
 
             var music = Assert.Single(UnityEngine.Object.FindObjectsOfType<MusicManager>());

@@ -51,19 +51,19 @@ namespace Tests
         }
 
         [Fact]
-        public void LoadedVolumesComeBackLoweredAndZeroStaysZero()
+        public void SavedVolumesComeBackAsTheyWereSaved()
         {
             using var session = new Session();
             PlayerPrefs.SetString("current-account", "ana@exemplo.com");
             var state = SystemState.LoadState();
-            Assert.Equal((3, 1), (state.musicVolume, state.sfxVolume));
+            Assert.Equal((5, 2), (state.musicVolume, state.sfxVolume));
 
             state.musicVolume = 0;
             state.sfxVolume = 5;
             state.SaveState();
 
             state = SystemState.LoadState();
-            Assert.Equal((0, 1), (state.musicVolume, state.sfxVolume));
+            Assert.Equal((0, 5), (state.musicVolume, state.sfxVolume));
         }
 
         [Fact]

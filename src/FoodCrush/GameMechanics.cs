@@ -248,7 +248,7 @@ namespace FoodCrush
 
         private void ReplaceSequence(List<FoodTile> f)
         {
-            for (int i = 0; i < f.Count - 1; i++)
+            for (int i = 0; i < f.Count; i++)
             {
                 var x = (int) (f[i].position.x / tileSize);
                 var y = (int) (f[i].position.y / tileSize);
@@ -342,7 +342,7 @@ namespace FoodCrush
         {
             FindObjectOfType<TitleTextBox>().ShowAndHide("Sem combinações! Recriando Mapa...", 1.2f);
             yield return DestroyMap();
-            Destroy(frontSprite);
+            Destroy(frontSprite.gameObject);
             yield return GenerateInitialMap(level);
         }
 
@@ -358,7 +358,7 @@ namespace FoodCrush
                 {
                     foodGrid[x, y].transform.DOScale(0, 0.2f);
                     yield return new WaitForSeconds(0.02f);
-                    Destroy(foodGrid[x, y],0.2f);
+                    Destroy(foodGrid[x, y].gameObject,0.2f);
                 }
             }
 

@@ -74,9 +74,9 @@ namespace FoodCrush
             //Ao fim do jogo cria-se uma tela de Game Over
             titleTextBox.ShowAndHide("Fim!", 1f);
             yield return new WaitForSeconds(1f);
-            // Running out of moves or time wins over a finish. A goal reached on the last move
-            // still counts as a loss here.
-            if (scoreManager.GetRemainingMoves()<=0 || timer.currentTime<=0)
+            // A finish wins over running out of moves or time, so a goal reached on the last move
+            // still counts as a win.
+            if (!scoreManager.GetFinished() && (scoreManager.GetRemainingMoves()<=0 || timer.currentTime<=0))
             {
                 badEndMenu.Show();
             }
@@ -121,15 +121,15 @@ namespace FoodCrush
         }
 
         /// <summary>
-        /// Loops until a real swipe happened or the goal was reached. Taps shorter than the swipe
-        /// distance do not consume a turn.
+        /// Loops until a real swipe happened, the goal was reached or the time ran out. Taps shorter
+        /// than the swipe distance do not consume a turn.
         /// </summary>
         IEnumerator WaitForSwap()
         {
             while (true)
             {
                 //Enquanto nao terminar de pegar os pontos, fica aqui.
-                if (scoreManager.GetFinished())
+                if (scoreManager.GetFinished() || timer.currentTime<=0)
                 {
                     break;
                 }
@@ -153,6 +153,8 @@ namespace FoodCrush
             float timer = 0;
             while (!Input.GetMouseButtonUp(0))
             {
+                // Time running out ends the wait with no swap.
+                if (this.timer.currentTime<=0) yield break;
                 timer+=Time.deltaTime;
                 if (timer>=3f)
                 {

@@ -128,7 +128,7 @@ namespace FoodCrush
                 UpdateScoreBarOfType((FoodType)i);
             }
             // The water bar is drawn after the loop because UpdateScoreBarOfType skips index 4.
-            scoreBars[4].scoreBar.DOFillAmount((float)(scores[4].score-1)/(float)scores[4].targetScore, 0.1f);
+            scoreBars[4].scoreBar.DOFillAmount((float)scores[4].score/(float)scores[4].targetScore, 0.1f);
 
         }
 

@@ -40,7 +40,7 @@ namespace SA.iOS.Foundation
         public int Hour { get; set; }
         public int Minute { get; set; }
 
-        public override string ToString() => "day " + Day + " " + Hour.ToString("00") + ":" + Minute.ToString("00");
+        public override string ToString() => (Day > 0 ? "day " + Day + " " : "") + Hour.ToString("00") + ":" + Minute.ToString("00");
     }
 }
 
