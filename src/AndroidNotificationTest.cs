@@ -56,7 +56,7 @@ public class AndroidNotificationTest : MonoBehaviour
 
         // Null tag and id 0; 10000 is the repeat interval passed to NotifyRepeating, and the first
         // post comes five seconds from now.
-        AGNotificationManager.NotifyRepeating(null, 0, nativeBuilder.Build(), (long)10000, period);
+        AGNotificationManager.NotifyRepeating(null, 0, nativeBuilder.Build(), 10000, period);
     }
 
     public void Cancel()

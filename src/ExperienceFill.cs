@@ -18,7 +18,7 @@ public class ExperienceFill : MonoBehaviour
     public void ShowLevel(UserInfo info)
     {
         int expRequired = LevelUpManager.GetExperienceRequiredTo(int.Parse(info.nivel) + 1);
-        expFill.fillAmount = (float) int.Parse(info.xp) / (float) expRequired;
+        expFill.fillAmount = (float) int.Parse(info.xp) / expRequired;
 
         // levelText is optional, so the same component works where no level label exists.
         if(levelText != null)
@@ -43,7 +43,7 @@ public class ExperienceFill : MonoBehaviour
         int currentExp = expReceived + int.Parse(info.xp);
         int currentLevel = int.Parse(info.nivel);
 
-        expFill.DOFillAmount( (float)int.Parse(info.xp) / (float)expRequired , 0);
+        expFill.DOFillAmount( (float)int.Parse(info.xp) / expRequired , 0);
         yield return new WaitForSeconds(1);
         
         // Strictly greater, so exactly reaching the requirement stays on the current level with a
@@ -64,7 +64,7 @@ public class ExperienceFill : MonoBehaviour
             expFill.DOFillAmount(0, 0);
         }
         
-        expFill.DOFillAmount((float)currentExp/ (float)expRequired ,FILL_DURATION);
+        expFill.DOFillAmount((float)currentExp/ expRequired ,FILL_DURATION);
         CoroutineWithData cd;
         // Xp and level are sent in sequence, each retried until a non-empty reply.
         do 

@@ -8,7 +8,7 @@ public class NumberTransition : MonoBehaviour {
     public IEnumerator Transite(int from, int to, float duration) {
         var text = GetComponent<Text>();
         // E.g. 0 to 25 over 1 s waits 0.04 s per step and shows 26 values.
-        float timeBetween = (float)duration / (to - from);
+        float timeBetween = duration / (to - from);
         if (to == from) timeBetween = 0;
         for(int i = from; i <= to; ++i) {
             text.text = i.ToString();

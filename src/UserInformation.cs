@@ -20,7 +20,7 @@ public class UserInformation : MonoBehaviour
         userLevelNumber.text = "Nível " + (int.Parse(MainHub.lastUserInfo.nivel) + 1);
 
         int expRequired = LevelUpManager.GetExperienceRequiredTo(int.Parse(MainHub.lastUserInfo.nivel) + 1);
-        levelIndicator.SetExperience((float) int.Parse(MainHub.lastUserInfo.xp) / (float) expRequired);
+        levelIndicator.SetExperience((float) int.Parse(MainHub.lastUserInfo.xp) / expRequired);
     }
 
     public void ReceiveHealths(int healths)

@@ -128,7 +128,7 @@ namespace FoodCrush
                 UpdateScoreBarOfType((FoodType)i);
             }
             // The water bar is drawn after the loop because UpdateScoreBarOfType skips index 4.
-            scoreBars[4].scoreBar.DOFillAmount((float)scores[4].score/(float)scores[4].targetScore, 0.1f);
+            scoreBars[4].scoreBar.DOFillAmount((float)scores[4].score/scores[4].targetScore, 0.1f);
 
         }
 
@@ -156,7 +156,7 @@ namespace FoodCrush
                 else
                 {
                     print("UPDATE");
-                    scoreBars[i].scoreBar.DOFillAmount((float) scores[i].score/(float)scoreLimit, 0.1f);
+                    scoreBars[i].scoreBar.DOFillAmount((float) scores[i].score/scoreLimit, 0.1f);
                 }
             }
         }
@@ -179,13 +179,13 @@ namespace FoodCrush
                 yield return new WaitForSeconds(0.2f);
                 scoreBars[index].scoreBar.DOFillAmount(0f, 0.1f);
                 yield return new WaitForSeconds(0.1f);
-                scoreBars[index].scoreBar.DOFillAmount((float)newValue/(float)scores[index].targetScore, 0.1f);
+                scoreBars[index].scoreBar.DOFillAmount((float)newValue/scores[index].targetScore, 0.1f);
                 yield return new WaitForSeconds(0.1f);
                 CoinBonus(20);
             }
             else
             {
-                scoreBars[index].scoreBar.DOFillAmount((float)scores[index].score/(float)scores[index].targetScore, 0.1f);
+                scoreBars[index].scoreBar.DOFillAmount((float)scores[index].score/scores[index].targetScore, 0.1f);
             }   
         }
 
@@ -212,8 +212,8 @@ namespace FoodCrush
             {
                 // Min and max markers sit at 90% and 110% of the target on the 24 scale. Target 20
                 // gives 0.75 and about 0.917.
-                float min = (((float)scores[i].targetScore)*0.9f)/scoreLimit;
-                     float max = (((float)scores[i].targetScore)*1.1f)/scoreLimit;
+                float min = (scores[i].targetScore*0.9f)/scoreLimit;
+                float max = (scores[i].targetScore*1.1f)/scoreLimit;
 
 
                 scoreBars[i].maxScoreBar.DOFillAmount(max, 0.3f);
@@ -221,11 +221,11 @@ namespace FoodCrush
 
                 if (i==4) 
                 {
-                    scoreBars[i].scoreBar.DOFillAmount((float)scores[i].score/(float)scores[i].targetScore, 0.1f);
+                    scoreBars[i].scoreBar.DOFillAmount((float)scores[i].score/scores[i].targetScore, 0.1f);
                 }
                 else 
                 {
-                    scoreBars[i].scoreBar.DOFillAmount((float) scores[i].score/(float)scoreLimit, 0.3f);
+                    scoreBars[i].scoreBar.DOFillAmount((float) scores[i].score/scoreLimit, 0.3f);
                 }
             }
         }
@@ -316,8 +316,8 @@ namespace FoodCrush
                 if (i==4) {} //AGUA
                 else 
                 {
-                    float c = (int)scores[i].score;
-                    float a = (int)scores[i].targetScore;
+                    float c = scores[i].score;
+                    float a = scores[i].targetScore;
                     float b = Mathf.Abs(scores[i].targetScore - scores[i].score);
                     score+= a - b; 
                     tes+="\n"+(FoodType)i+":: "+c+"/"+a+"/"+b+"/"+(a - b);
