@@ -15,8 +15,7 @@ public class YouSection : Section
         FindObjectOfType<DataBoard>().UpdateDataUnits();
 
         // Rebuilds every Graph in the scene, not only those under this section.
-        var graph = FindObjectsOfType<Graph>();
-        foreach(Graph g in graph)
+        foreach(Graph g in FindObjectsOfType<Graph>())
         {
             g.Build();
         }

@@ -222,7 +222,6 @@ namespace FoodCrush
 
             while (!nothingChanged)
             {
-                var time = Time.time;
                 nothingChanged = true;
                 
                 yield return CheckForHorizontalSequence();
@@ -277,7 +276,6 @@ namespace FoodCrush
 
             while (!nothingChanged)
             {
-                var time = Time.time;
                 nothingChanged = true;
                 
                 yield return CheckForHorizontalSequence();
