@@ -24,7 +24,7 @@ public class ExpScene : MonoBehaviour
     {
         // Reads the game descriptor saved by LevelButton.OpenGame; an empty or missing key parses
         // to null and the repeteco check below would throw.
-        LoadedGame l = JsonUtility.FromJson<LoadedGame>(PlayerPrefs.GetString("loadedGame", ""));
+        LoadedGame loadedGame = JsonUtility.FromJson<LoadedGame>(PlayerPrefs.GetString("loadedGame", ""));
         int expAmount = PlayerPrefs.GetInt("exp");
 
         // The token is refreshed before any stats call so the requests that follow are authorised.
@@ -33,7 +33,7 @@ public class ExpScene : MonoBehaviour
         
         // On a replay the awarded experience is capped to expOnReplay; with expOnReplay 50, a gain
         // of 120 becomes 50.
-        if (l.repeteco)
+        if (loadedGame.repeteco)
         {
             replayText.transform.parent.gameObject.SetActive(true);
             expAmount = Mathf.Clamp(expAmount, 0, expOnReplay);

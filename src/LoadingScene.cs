@@ -26,14 +26,15 @@ public class LoadingScene : MonoBehaviour
         Transitor.TransiteFrom();
 
 
-        LoadedGame l = JsonUtility.FromJson<LoadedGame>(PlayerPrefs.GetString("loadedGame"));
+        LoadedGame loadedGame = JsonUtility.FromJson<LoadedGame>(PlayerPrefs.GetString("loadedGame"));
 
 		eveHint.text = hints.hints[Random.Range(0, hints.hints.Count)];
-        // l.game indexes gameOrder, so it must match the GameType value stored by LevelButton.
-        gameName.text = app.gameOrder[l.game].title;
+        // loadedGame.game indexes gameOrder, so it must match the GameType value stored by
+        // LevelButton.
+        gameName.text = app.gameOrder[loadedGame.game].title;
 		
         yield return new WaitForSeconds(5);
 
-        Transitor.TransiteTo(app.gameOrder[l.game].sceneName);
+        Transitor.TransiteTo(app.gameOrder[loadedGame.game].sceneName);
     }
 }

@@ -130,21 +130,21 @@ public class OptionsSection : Section
         string xp = JsonUtility.ToJson(new Xp(0));
         string level = JsonUtility.ToJson(new Level(0));
 
-        CoroutineWithData c1 = new CoroutineWithData(this, API.SetCoinsStats(coin));
-        yield return c1.coroutine;
-        CoroutineWithData c2 = new CoroutineWithData(this, API.SetXpStats(xp));
-        yield return c2.coroutine;
-        CoroutineWithData c3 = new CoroutineWithData(this, API.SetLevelStats(level));
-        yield return c3.coroutine;
+        CoroutineWithData coinRequest = new CoroutineWithData(this, API.SetCoinsStats(coin));
+        yield return coinRequest.coroutine;
+        CoroutineWithData xpRequest = new CoroutineWithData(this, API.SetXpStats(xp));
+        yield return xpRequest.coroutine;
+        CoroutineWithData levelRequest = new CoroutineWithData(this, API.SetLevelStats(level));
+        yield return levelRequest.coroutine;
 
-        print("COIN: " + c1.result);
-        print("XP: " + c2.result);
-        print("GENERAL: " + c3.result);
+        print("COIN: " + coinRequest.result);
+        print("XP: " + xpRequest.result);
+        print("GENERAL: " + levelRequest.result);
 
         FindObjectOfType<UserInformation>().UpdateInfo();
 
         // A failed call leaves an empty reply, and the server keeps the old progress.
-        cl.SetSuccess(!string.IsNullOrEmpty((string)c1.result) && !string.IsNullOrEmpty((string)c2.result) && !string.IsNullOrEmpty((string)c3.result));
+        cl.SetSuccess(!string.IsNullOrEmpty((string)coinRequest.result) && !string.IsNullOrEmpty((string)xpRequest.result) && !string.IsNullOrEmpty((string)levelRequest.result));
         yield return new WaitForSeconds(0.5f);
         cl.Hide();
 

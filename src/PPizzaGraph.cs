@@ -26,10 +26,10 @@ public class PPizzaGraph : MonoBehaviour {
         // 0 to 70, then slice 0 fills to 1.0 counting 70 to 100.
         for (int i = slices.Count - 1; i >= 0; --i) {
             slices[i].DOFillAmount(taxSum, 0);
-            float b = (float)fractions[i].value / total;
-            taxSum += b;
+            float share = (float)fractions[i].value / total;
+            taxSum += share;
             slices[i].DOFillAmount(taxSum, TIME_BETWEEN_SLICES);
-            yield return numberTransition.Transite((int)(value * (taxSum - b)), (int)(value * taxSum), TIME_BETWEEN_SLICES);
+            yield return numberTransition.Transite((int)(value * (taxSum - share)), (int)(value * taxSum), TIME_BETWEEN_SLICES);
         }
     }
 

@@ -20,9 +20,9 @@ public class QuestionList {
     [SerializeField]
     public List<SimpleQuestion> questionList = new List<SimpleQuestion>();
 
-    public QuestionList(List<Question> q) {
-        foreach (var v in q)
-            questionList.Add(v.GetSimpleQuestion());
+    public QuestionList(List<Question> questions) {
+        foreach (var question in questions)
+            questionList.Add(question.GetSimpleQuestion());
     }
 }
 

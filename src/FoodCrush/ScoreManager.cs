@@ -310,23 +310,23 @@ namespace FoodCrush
         public int CurrentScore()
         {
             float score = 0f;
-            string tes = "";
+            string report = "";
             for (int i=0; i<scores.Count; i++)
             {
                 if (i==4) {} //AGUA
                 else 
                 {
-                    float c = scores[i].score;
-                    float a = scores[i].targetScore;
-                    float b = Mathf.Abs(scores[i].targetScore - scores[i].score);
-                    score+= a - b; 
-                    tes+="\n"+(FoodType)i+":: "+c+"/"+a+"/"+b+"/"+(a - b);
+                    float points = scores[i].score;
+                    float target = scores[i].targetScore;
+                    float distance = Mathf.Abs(scores[i].targetScore - scores[i].score);
+                    score+= target - distance; 
+                    report+="\n"+(FoodType)i+":: "+points+"/"+target+"/"+distance+"/"+(target - distance);
                     
                 }
             }
             score += coinBonus/5;
-            tes+="\n"+score+" pontos.";
-            print(tes);
+            report+="\n"+score+" pontos.";
+            print(report);
             return (int)score;
         }
     }

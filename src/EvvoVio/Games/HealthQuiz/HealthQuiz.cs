@@ -101,10 +101,10 @@ namespace EvvoVio.Games.HealthQuiz
             Transitor.TransiteFrom();
             // The saved level is wrapped into range: with 3 levels, saved level 4 plays levels[1]
             // but the intro still shows "FASE 5". An empty levels list throws here.
-            int s = JsonUtility.FromJson<LoadedGame>(PlayerPrefs.GetString("loadedGame")).level;
-            this.currentLevel = s % this.levels.Count;
+            int savedLevel = JsonUtility.FromJson<LoadedGame>(PlayerPrefs.GetString("loadedGame")).level;
+            this.currentLevel = savedLevel % this.levels.Count;
 
-            introText.text = "FASE " + (s + 1) + "\n" + levels[this.currentLevel].title;
+            introText.text = "FASE " + (savedLevel + 1) + "\n" + levels[this.currentLevel].title;
 
             Intro();
         }
@@ -215,8 +215,8 @@ namespace EvvoVio.Games.HealthQuiz
 
                 // Copy the index so each listener keeps its own value instead of the shared loop
                 // variable.
-                int b = i;
-               obj.GetComponent<Button>().onClick.AddListener(() => SelectAnswer(b));
+                int answerIndex = i;
+               obj.GetComponent<Button>().onClick.AddListener(() => SelectAnswer(answerIndex));
             }
         }
 
@@ -275,8 +275,8 @@ namespace EvvoVio.Games.HealthQuiz
             if (correctAnswers >= targetScore)
             {
                 // completedMission is written only when the target is reached.
-                bool b = SystemState.CompleteMission(lg.game, lg.level, 0);
-                PlayerPrefs.SetInt("completedMission", b ? 1 : 0);
+                bool isNew = SystemState.CompleteMission(lg.game, lg.level, 0);
+                PlayerPrefs.SetInt("completedMission", isNew ? 1 : 0);
             }
         }
 
