@@ -6,7 +6,7 @@ using UnityEngine.UI;
 
 public class MapSection : Section
 {
-    private const int CHALLENGE_LENGTH_DAY = 21;
+    public const int CHALLENGE_LENGTH_DAY = 21;
 
     public ChallengeListData challengeListData;
     public Generator generator;

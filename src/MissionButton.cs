@@ -39,7 +39,7 @@ public class MissionButton : MonoBehaviour
 
         print("REPETECO == " + loadgame.repeteco);
 
-        if (gameIndex == 1 && levelIndex == 0)
+        if (gameIndex == (int)GameType.SMART_CRUSH && levelIndex == 0)
         {
             Transitor.TransiteTo("foodCrushTutorial", 0.5f);
             return;

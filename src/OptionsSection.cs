@@ -154,7 +154,7 @@ public class OptionsSection : Section
     string GenerateChallengeDescription()
     {
         System.DateTime start = SystemState.LoadState().challengeBeggining.ToDateTime();
-        System.DateTime end = start.AddDays(21);
+        System.DateTime end = start.AddDays(MapSection.CHALLENGE_LENGTH_DAY);
 
         string startText = start.Day + "/" + start.Month + "/" + start.Year;
         string endText = end.Day + "/" + end.Month + "/" + end.Year;

@@ -127,8 +127,9 @@ namespace FoodCrush
                 scores[i] = score;
                 UpdateScoreBarOfType((FoodType)i);
             }
-            // The water bar is drawn after the loop because UpdateScoreBarOfType skips index 4.
-            scoreBars[4].scoreBar.DOFillAmount((float)scores[4].score/scores[4].targetScore, 0.1f);
+            // The water bar is drawn after the loop because UpdateScoreBarOfType skips water.
+            int water = (int)FoodType.WAT;
+            scoreBars[water].scoreBar.DOFillAmount((float)scores[water].score/scores[water].targetScore, 0.1f);
 
         }
 
@@ -152,7 +153,7 @@ namespace FoodCrush
             for (int i = 0; i < scores.Count; i++)
             {
                 // Water is drawn against its own target in WaterFill, not against scoreLimit.
-                if (i==4) {}
+                if (i==(int)FoodType.WAT) {}
                 else
                 {
                     print("UPDATE");
@@ -167,7 +168,7 @@ namespace FoodCrush
         /// </summary>
         IEnumerator WaterFill()
         {
-            int index = 4;
+            int index = (int)FoodType.WAT;
             if (scores[index].score >= scores[index].targetScore)
             {
                 int newValue = scores[index].score - scores[index].targetScore;
@@ -219,7 +220,7 @@ namespace FoodCrush
                 scoreBars[i].maxScoreBar.DOFillAmount(max, 0.3f);
                 scoreBars[i].minScoreBar.DOFillAmount(min, 0.3f);
 
-                if (i==4) 
+                if (i==(int)FoodType.WAT) 
                 {
                     scoreBars[i].scoreBar.DOFillAmount((float)scores[i].score/scores[i].targetScore, 0.1f);
                 }
@@ -313,7 +314,7 @@ namespace FoodCrush
             string report = "";
             for (int i=0; i<scores.Count; i++)
             {
-                if (i==4) {} //AGUA
+                if (i==(int)FoodType.WAT) {} //AGUA
                 else 
                 {
                     float points = scores[i].score;
