@@ -31,8 +31,8 @@ public class NotificationAPI : MonoBehaviour
         }
         if(Application.platform == RuntimePlatform.IPhonePlayer)
         {
-            // Passes only the day, hour and minute to iOS, matched by a repeating calendar
-            // trigger.
+            // Passes only the hour and minute to iOS, so the repeating calendar trigger fires
+            // every day.
             iOSNotification.NewLoopNotification(TITLE, CONTENT, new System.DateTime(tomorrow.Year, tomorrow.Month, tomorrow.Day, 9, 0, 0));
         }
     }

@@ -8,7 +8,7 @@ using Xunit;
 namespace Tests
 {
     /// <summary>
-    /// Smart Crush (job 7) and its tutorial (job 8), then the match and score rules they rest on.
+    /// Smart Crush and its tutorial, then the match and score rules they rest on.
     /// </summary>
     public class FoodCrushTests
     {

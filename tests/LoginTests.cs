@@ -6,7 +6,7 @@ using Xunit;
 namespace Tests
 {
     /// <summary>
-    /// Jobs 1 to 3: log in, auto-login, create an account; and the server rules they rest on.
+    /// Log in, auto-login, create an account; and the server rules they rest on.
     /// </summary>
     public class LoginTests
     {

@@ -10,7 +10,7 @@ using Xunit;
 namespace Tests
 {
     /// <summary>
-    /// Jobs 17 to 21: the daily reminder, the notification test screen, sharing a photo, the
+    /// The daily reminder, the notification test screen, sharing a photo, the
     /// on-screen log, music and sound.
     /// </summary>
     public class PhoneTests

@@ -9,7 +9,7 @@ using Xunit;
 namespace Tests
 {
     /// <summary>
-    /// Jobs 9 and 10: the level quiz (HealthQuiz) and the quick quiz (NewHealthQuiz).
+    /// The level quiz (HealthQuiz) and the quick quiz (NewHealthQuiz).
     /// </summary>
     public class QuizTests
     {

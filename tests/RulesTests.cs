@@ -5,7 +5,7 @@ using Xunit;
 namespace Tests
 {
     /// <summary>
-    /// The rules the jobs rest on that need no scene.
+    /// The rules the game rests on, checked without a scene.
     /// </summary>
     public class RulesTests
     {
