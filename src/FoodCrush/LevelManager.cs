@@ -150,16 +150,16 @@ namespace FoodCrush
         /// </summary>
         IEnumerator WaitForMouseUp()
         {
-            float timer = 0;
+            float idleTime = 0;
             while (!Input.GetMouseButtonUp(0))
             {
                 // Time running out ends the wait with no swap.
-                if (this.timer.currentTime<=0) yield break;
-                timer+=Time.deltaTime;
-                if (timer>=3f)
+                if (timer.currentTime<=0) yield break;
+                idleTime+=Time.deltaTime;
+                if (idleTime>=3f)
                 {
                     game.ShakeRandom();
-                    timer = 0;
+                    idleTime = 0;
                 }
                 if (Input.GetKeyDown(KeyCode.Space))
                 {
@@ -210,10 +210,10 @@ namespace FoodCrush
         /// Fades the overlay sprite to 0.4 alpha to show input is blocked, and back to 0 to show it
         /// is open. Always waits the full 0.5 s fade.
         /// </summary>
-        IEnumerator NoInput(bool b)
+        IEnumerator NoInput(bool blocked)
         {
             SpriteRenderer sr = game.frontSprite;
-            if (b)
+            if (blocked)
             {
                 sr.DOFade(0.4f, 0.5f);
             }

@@ -151,12 +151,12 @@ namespace FoodCrush
             {
                 if (lastFoodClicked != null) 
                 {
-                    Vector2i remove = new Vector2i(1,4);
+                    Vector2i leftTile = new Vector2i(1,4);
                     while (!Input.GetMouseButtonUp(0))
                     {
                         yield return null;
                     }
-                    if (lastFoodClicked.position.x == remove.x && lastFoodClicked.position.y == remove.y) 
+                    if (lastFoodClicked.position.x == leftTile.x && lastFoodClicked.position.y == leftTile.y) 
                     {
                         Vector2i swapper = GetSwapDirection(lastFoodClicked);
                         if (swapper.x == 1 && swapper.y == 0)
@@ -166,7 +166,7 @@ namespace FoodCrush
                             break;
                         }
                     }
-                    else if (lastFoodClicked.position.x == remove.x+1 && lastFoodClicked.position.y == remove.y) 
+                    else if (lastFoodClicked.position.x == leftTile.x+1 && lastFoodClicked.position.y == leftTile.y) 
                     {
                         Vector2i swapper = GetSwapDirection(lastFoodClicked);
                         if (swapper.x == -1 && swapper.y == 0)
@@ -365,10 +365,10 @@ namespace FoodCrush
             }
         }
 
-        IEnumerator NoInput(bool b)
+        IEnumerator NoInput(bool blocked)
         {
             SpriteRenderer sr = game.frontSprite;
-            if (b)
+            if (blocked)
             {
                 sr.DOFade(0.4f, 0.5f);
             }
