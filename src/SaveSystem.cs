@@ -28,18 +28,18 @@ public class SystemState
     public static SystemState LoadState()
     {
         // The file name depends on current-account, which LoginScene sets on a successful login.
-        string pathUs = Application.persistentDataPath + "/" + PlayerPrefs.GetString("current-account") + "_" + path;
+        string pathSs = Application.persistentDataPath + "/" + PlayerPrefs.GetString("current-account") + "_" + path;
         string contents;
-        if (File.Exists(pathUs))
+        if (File.Exists(pathSs))
         {
-             contents = File.ReadAllText(pathUs);
+             contents = File.ReadAllText(pathSs);
         }
         else
         {
             // A missing file is created from defaults and read back, so a new account starts with
             // today's dates and volumes 5 and 2.
-            File.WriteAllText(pathUs, JsonUtility.ToJson(new SystemState(), true));
-            contents = File.ReadAllText(pathUs);
+            File.WriteAllText(pathSs, JsonUtility.ToJson(new SystemState(), true));
+            contents = File.ReadAllText(pathSs);
         }
 
         var state = JsonUtility.FromJson<SystemState>(contents);
@@ -49,16 +49,16 @@ public class SystemState
 
     public void SaveState()
     {
-        string pathUs = Application.persistentDataPath + "/" + PlayerPrefs.GetString("current-account") + "_" + path;
+        string pathSs = Application.persistentDataPath + "/" + PlayerPrefs.GetString("current-account") + "_" + path;
 
         string contents = JsonUtility.ToJson(this, true);
         if (File.Exists(SystemState.path))
         {
-            File.WriteAllText(pathUs, contents);
+            File.WriteAllText(pathSs, contents);
         }
         else
         {
-            File.WriteAllText(pathUs, JsonUtility.ToJson(this, true));
+            File.WriteAllText(pathSs, JsonUtility.ToJson(this, true));
         }
     }
     /// <summary>
